@@ -1,0 +1,28 @@
+using System.Xml.Linq;
+using Configuration.Generator.New.Models;
+
+namespace Configuration.Generator.New.Factories
+{
+    public class BaseExtensionFactory : IBaseExtensionFactory
+    {
+        private readonly ISoftwareFactory _softwareFactory;
+        private readonly IXElementParser _configurationElementFactory;
+
+        public BaseExtensionFactory(ISoftwareFactory softwareFactory, IXElementParser configurationElementFactory)
+        {
+            _softwareFactory = softwareFactory;
+            _configurationElementFactory = configurationElementFactory;
+        }
+
+        /// <summary>
+        /// Only direct Software children of the root are read; the factory chain throws
+        /// InvalidConfigurationException on malformed entries.
+        /// </summary>
+        public BaseExtension BuildBaseExtension(XElement baseExtensionsElement)
+        {
+            var softwareElements = _configurationElementFactory.ParseElements(baseExtensionsElement, "Software");
+            var softwares = _softwareFactory.BuildSoftwares(softwareElements);
+            return new BaseExtension(softwares);
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+using System.Xml.Linq;
+using Configuration.Generator.New.Interpreters;
+using Configuration.Generator.New.Models;
+
+namespace Configuration.Generator.New.Factories
+{
+    public class HardwareFactory : IHardwareFactory
+    {
+        private readonly ISpecFactory _specFactory;
+        private readonly IXElementParser _configurationElementFactory;
+        private readonly IHardwareVersionInterpreter _hardwareVersionInterpreter;
+
+        public HardwareFactory(ISpecFactory specFactory, IXElementParser configurationElementFactory, IHardwareVersionInterpreter hardwareVersionInterpreter)
+        {
+            _specFactory = specFactory;
+            _configurationElementFactory = configurationElementFactory;
+            _hardwareVersionInterpreter = hardwareVersionInterpreter;
+        }
+
+        /// <summary>
+        /// Builds hardware models in document order; the Version pattern is required and expanded
+        /// at build time, so a bad pattern fails the whole build.
+        /// </summary>
+        public ICollection<Hardware> BuildHardwares(ICollection<XElement> hardwareElements, Software parentSoftware)
+        {
+            var hardwares = new List<Hardware>(hardwareElements.Count);
+
+            foreach (var hardwareElement in hardwareElements)
+            {
+                var hardwareVersionPattern = _configurationElementFactory.ParseAttributeStrict(hardwareElement, "Version");
+
+                // A null Extends means the hardware extends nothing.
+                var extends = _configurationElementFactory.ParseAttributeLoose(hardwareElement, "Extends");
+
+                var addItems = _configurationElementFactory.ParseElementsElements(hardwareElement, "Add", "Item");
+                var removeItems = _configurationElementFactory.ParseElementsElements(hardwareElement, "Remove", "Item");
+
+                var specElements = _configurationElementFactory.ParseElements(hardwareElement, "Spec");
+                var specs = _specFactory.BuildSpecs(specElements);
+
+                var hardware = new Hardware(hardwareElement, addItems, removeItems)
+                {
+                    FullVersion = hardwareVersionPattern,
+                    Specs = specs,
+                    Extends = extends,
+                    ParentSoftware = parentSoftware,
+                    Versions = _hardwareVersionInterpreter.ParseHardwareVersions(hardwareVersionPattern)
+                };
+                hardwares.Add(hardware);
+            }
+
+            return hardwares;
+        }
+    }
+}

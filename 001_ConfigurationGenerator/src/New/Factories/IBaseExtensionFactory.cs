@@ -1,0 +1,13 @@
+using System.Xml.Linq;
+using Configuration.Generator.New.Models;
+
+namespace Configuration.Generator.New.Factories
+{
+    /// <summary>
+    /// Builds the base extension model from its root XML element.
+    /// </summary>
+    public interface IBaseExtensionFactory
+    {
+        BaseExtension BuildBaseExtension(XElement baseExtensionsElement);
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Xml.Linq;
+using Configuration.Generator.New.Models;
+
+namespace Configuration.Generator.New.Factories
+{
+    /// <summary>
+    /// Builds Software models from software XML elements.
+    /// </summary>
+    public interface ISoftwareFactory
+    {
+        ICollection<Software> BuildSoftwares( ICollection<XElement> softwareElements );
+    }
+}

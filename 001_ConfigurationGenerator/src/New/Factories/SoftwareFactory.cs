@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using System.Xml.Linq;
+using Configuration.Generator.New.Models;
+
+namespace Configuration.Generator.New.Factories
+{
+    public class SoftwareFactory : ISoftwareFactory
+    {
+        private readonly IHardwareFactory _hardwareFactory;
+        private readonly IXElementParser _configurationElementFactory;
+
+        public SoftwareFactory(IHardwareFactory hardwareFactory, IXElementParser configurationElementFactory)
+        {
+            _hardwareFactory = hardwareFactory;
+            _configurationElementFactory = configurationElementFactory;
+        }
+
+        /// <summary>
+        /// Builds software models in document order; Version, MinimumConfigurator and Title are
+        /// required, DiffFor optional.
+        /// </summary>
+        public ICollection<Software> BuildSoftwares(ICollection<XElement> softwareElements)
+        {
+            var softwares = new List<Software>(softwareElements.Count);
+
+            foreach (var softwareElement in softwareElements)
+            {
+                var softwareVersion = _configurationElementFactory.ParseVersionStrict(softwareElement, "Version");
+                var softwareMinimumConfigurator = _configurationElementFactory.ParseVersionStrict(softwareElement, "MinimumConfigurator");
+                var softwareDiffFor = _configurationElementFactory.ParseVersionLoose(softwareElement, "DiffFor");
+                var title = _configurationElementFactory.ParseAttributeStrict(softwareElement, "Title");
+                var addItems = _configurationElementFactory.ParseElementsElements(softwareElement, "Add", "Item");
+                var removeItems = _configurationElementFactory.ParseElementsElements(softwareElement, "Remove", "Item");
+                var hardwareElements = _configurationElementFactory.ParseElements(softwareElement, "Hardware");
+
+                var software = new Software(softwareElement, addItems, removeItems)
+                {
+                    Version = softwareVersion,
+                    MinimumConfigurator = softwareMinimumConfigurator,
+                    Title = title,
+                    DiffFor = softwareDiffFor
+                };
+
+                // Hardwares are built after the software exists so each can reference it as
+                // parent.
+                var hardwares = _hardwareFactory.BuildHardwares(hardwareElements, software);
+                software.Hardwares = hardwares;
+                softwares.Add(software);
+            }
+
+            return softwares;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace Configuration.Generator.New.Interpreters
+{
+    /// <summary>
+    /// Expands a hardware version pattern into concrete versions.
+    /// </summary>
+    public interface IHardwareVersionInterpreter
+    {
+        /// <summary>
+        /// One pattern can stand for many versions, so the result is a sequence.
+        /// </summary>
+        IEnumerable<string> ParseHardwareVersions( string pattern );
+    }
+}
