@@ -50,6 +50,12 @@ namespace Configuration.Generator.Conventions
         [XmlEnum(Name = "LLS")]
         Lls = 15,
         [XmlEnum(Name = "BitMask")]
-        BitMask = 16
+        BitMask = 16,
+        [XmlEnum(Name = "MaskedTextBox")]
+        MaskedTextBox = 17,
+        [XmlEnum(Name = "TableLabel")]
+        TableLabel = 18,
+        [XmlEnum(Name = "Group")]
+        Group = 19
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using Configuration.Generator.Old.Spec;
-using Teltonika.Functional;
+using Jalterex.Functional;
 
 namespace Configuration.Generator.Old
 {

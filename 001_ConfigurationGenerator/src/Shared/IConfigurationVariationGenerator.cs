@@ -9,7 +9,7 @@ namespace Configuration.Generator.Shared
         /// allowUnauthorizedSpecs keeps specs with no valid key; denormalizeHardwares flattens
         /// hardware inheritance first.
         /// </summary>
-        IEnumerable<Old.ExistingConfigurationVersion> GenerateConfigurationVariations(
+        IEnumerable<ExistingConfigurationVersion> GenerateConfigurationVariations(
             Stream baseExtension, Stream hardwareDoc, System.Version configuratorVersion, bool denormalizeHardwares = false, bool allowUnauthorizedSpecs = false);
     }
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Configuration.Generator.New.Exceptions;
+using Configuration.Generator.Exceptions;
 using Configuration.Generator.Old;
 using Configuration.Generator.Shared.Services;
 using Configuration.Generator.Shared.XmlModels;

@@ -18,7 +18,7 @@ namespace Configuration.Generator.Shared.Filters
         /// Returns a new collection, keeping only configurations that are not below the given
         /// version.
         /// </summary>
-        ICollection<Old.ExistingConfigurationVersion> FilterLowerConfigurationVersions( IEnumerable<Old.ExistingConfigurationVersion> configVersions , System.Version version );
+        ICollection<ExistingConfigurationVersion> FilterLowerConfigurationVersions( IEnumerable<ExistingConfigurationVersion> configVersions , System.Version version );
 
         void RemoveHardwaresWithoutType(IEnumerable<Software> softwares);
         /// <summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Configuration.Generator.Old;
-using Configuration.Generator.Old.Spec;
+using Configuration.Generator.Spec;
 using Configuration.Generator.Shared.Services;
 using Configuration.Generator.Shared.XmlModels;
 using log4net;

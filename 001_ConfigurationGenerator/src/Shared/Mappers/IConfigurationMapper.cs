@@ -8,14 +8,14 @@ namespace Configuration.Generator.Shared.Mappers
     /// </summary>
     public interface IConfigurationMapper
     {
-        ICollection<Old.ExistingConfigurationVersion> MapHardwaresWithoutSpecIdToConfigurationVersions( IEnumerable<Software> softwares );
+        ICollection<ExistingConfigurationVersion> MapHardwaresWithoutSpecIdToConfigurationVersions( IEnumerable<Software> softwares );
         /// <summary>
         /// ignoreAuthorization maps specs without checking whether a key unlocks them.
         /// </summary>
-        ICollection<Old.ExistingConfigurationVersion> MapHardwaresWithSpecIdToConfigurationVersions( IEnumerable<Software> softwares, bool ignoreAuthorization=false);
+        ICollection<ExistingConfigurationVersion> MapHardwaresWithSpecIdToConfigurationVersions( IEnumerable<Software> softwares, bool ignoreAuthorization=false);
         /// <summary>
         /// Fills in each hardware's type from the version-to-type table.
         /// </summary>
-        void MapTypeToVersion( ICollection<Old.HardwareVersionType> hardwareVersionTypes , IEnumerable<Hardware> hardwares);
+        void MapTypeToVersion( ICollection<HardwareVersionType> hardwareVersionTypes , IEnumerable<Hardware> hardwares);
     }
 }

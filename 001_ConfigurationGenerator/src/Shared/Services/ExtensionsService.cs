@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using Configuration.Generator.Old.Spec;
+using Configuration.Generator.Spec;
 using log4net;
 using Microsoft.Win32;
 

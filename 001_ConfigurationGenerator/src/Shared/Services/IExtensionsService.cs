@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Configuration.Generator.Old.Spec;
+using Configuration.Generator.Spec;
 
 namespace Configuration.Generator.Shared.Services
 {

@@ -131,6 +131,12 @@ namespace Configuration.Generator.Shared.XmlModels
 		public string InvisibilityDependOnValues { get; set; }
 
 		[XmlAttribute]
+		public string EnableOnValues { get; set; }
+
+		[XmlAttribute]
+		public string DisableOnValues { get; set; }
+
+		[XmlAttribute]
 		public string Units { get; set; }
 
 		/// <summary>
@@ -171,6 +177,12 @@ namespace Configuration.Generator.Shared.XmlModels
 
 		[XmlElement(ElementName = "UiControl")]
 		public ObservableCollection<UiControl> NestedControls { get; set; }
+
+		/// <summary>
+		/// A table of controls in columns; when set, the control is built as a dynamic table.
+		/// </summary>
+		[XmlElement]
+		public TableControl NestedTable { get; set; }
 
 		[XmlAttribute]
 		public ControlType ControlType { get; set; }

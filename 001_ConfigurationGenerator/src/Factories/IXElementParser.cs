@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Xml.Linq;
 
-namespace Configuration.Generator.New.Factories
+namespace Configuration.Generator.Factories
 {
     /// <summary>
     /// Attribute and child lookups on XElement. Strict variants are for required values and loose

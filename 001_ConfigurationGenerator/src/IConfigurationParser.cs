@@ -1,10 +1,8 @@
-using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
-using Configuration.Generator.New.Models;
-using Configuration.Generator.Old.Spec;
+using Configuration.Generator.Models;
 
-namespace Configuration.Generator.New
+namespace Configuration.Generator
 {
     /// <summary>
     /// Resolves how hardware versions inherit from one another across software definitions.
@@ -12,10 +10,10 @@ namespace Configuration.Generator.New
     public interface IConfigurationParser
     {
         /// <summary>
-        /// Yields one tuple per hardware in the hierarchy, pairing two versions with the softwares
-        /// that apply to it.
+        /// Yields one pair per software and hardware in the hierarchy, the extended hardware
+        /// before the one that extends it.
         /// </summary>
-        IEnumerable<Tuple<string , Version , Version , IEnumerable<Software>>>
+        IEnumerable<HardwareSoftwarePair>
             ParseHardwareInheritanceHierarchy(IEnumerable<Software> softwares, string subjectHardwareVersion);
         string[] ParseHardwareOptions(XElement element);
     }

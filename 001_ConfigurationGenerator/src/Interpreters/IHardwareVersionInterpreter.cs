@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Configuration.Generator.New.Interpreters
+namespace Configuration.Generator.Interpreters
 {
     /// <summary>
     /// Expands a hardware version pattern into concrete versions.

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using System.Xml.Linq;
-using Configuration.Generator.New.Interpreters;
-using Configuration.Generator.New.Models;
+using Configuration.Generator.Interpreters;
+using Configuration.Generator.Models;
 
-namespace Configuration.Generator.New.Factories
+namespace Configuration.Generator.Factories
 {
     public class HardwareFactory : IHardwareFactory
     {

@@ -1,14 +1,14 @@
 using System.Collections.Generic;
 using System.Xml.Linq;
-using Configuration.Generator.New.Models;
+using Configuration.Generator.Models;
 
-namespace Configuration.Generator.New.Factories
+namespace Configuration.Generator.Factories
 {
     /// <summary>
     /// Builds Spec models from spec XML elements.
     /// </summary>
     public interface ISpecFactory
     {
-        ICollection<Spec> BuildSpecs(ICollection<XElement> specElements);
+        ICollection<Models.Spec> BuildSpecs(ICollection<XElement> specElements);
     }
 }

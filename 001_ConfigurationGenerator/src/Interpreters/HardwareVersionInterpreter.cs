@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using Configuration.Generator.New.Exceptions;
+using Configuration.Generator.Exceptions;
 
-namespace Configuration.Generator.New.Interpreters
+namespace Configuration.Generator.Interpreters
 {
     public class HardwareVersionInterpreter : IHardwareVersionInterpreter
     {

@@ -1,7 +1,7 @@
 using System.Xml.Linq;
-using Configuration.Generator.New.Models;
+using Configuration.Generator.Models;
 
-namespace Configuration.Generator.New.Factories
+namespace Configuration.Generator.Factories
 {
     public class BaseExtensionFactory : IBaseExtensionFactory
     {

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using Configuration.Generator.New.Exceptions;
+using Configuration.Generator.Exceptions;
 
-namespace Configuration.Generator.New.Factories
+namespace Configuration.Generator.Factories
 {
     /// <summary>
     /// Strict methods throw InvalidConfigurationException with the element when a value is missing

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Xml.Linq;
 
-namespace Configuration.Generator.New
+namespace Configuration.Generator
 {
     /// <summary>
     /// Helpers that index XML children by attribute so elements can be looked up and merged.

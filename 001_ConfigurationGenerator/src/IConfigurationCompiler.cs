@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
-using Configuration.Generator.New.Models;
+using Configuration.Generator.Models;
 
-namespace Configuration.Generator.New
+namespace Configuration.Generator
 {
     /// <summary>
     /// Steps that assemble a configuration document from base, collection and list XML and then
@@ -17,6 +17,7 @@ namespace Configuration.Generator.New
         void AddCollectionsAndLists( XElement baseRoot , XElement collectionsRoot , XElement listsRoot );
         ICollection<XElement> AddElements( ICollection<XElement> guidElements , ICollection<XElement> addElements );
         (ICollection<XElement> addElements , ICollection<XElement> removeElements) CollectAddRemoveItems( IEnumerable<Software> softwares , string hardwareVersion , int specId );
+        (ICollection<XElement> addElements , ICollection<XElement> removeElements) CollectAddRemoveItems( IEnumerable<HardwareSoftwarePair> hardwareSoftwarePairs , int specId );
         ICollection<Software> FilterValidSoftwares( ICollection<Software> softwares , Version softwareVersion , Version configuratorVersion );
         void AddHeaderElements( XElement baseRoot , string softwareVersion , string title , string minimumConfiguratorVersion , string hardwareVersion , string fmType , int specId );
         void RemoveElements( ICollection<XElement> guidElements , ICollection<XElement> removeElements );

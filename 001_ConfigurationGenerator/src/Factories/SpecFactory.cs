@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
-using Configuration.Generator.New.Models;
+using Configuration.Generator.Models;
 
-namespace Configuration.Generator.New.Factories
+namespace Configuration.Generator.Factories
 {
     /// <summary>
     /// Turns spec XML elements into Spec models, each carrying its own add and remove item lists.
@@ -19,11 +19,11 @@ namespace Configuration.Generator.New.Factories
             _configurationElementFactory = configurationElementFactory ?? throw new ArgumentNullException(nameof(configurationElementFactory));
         }
 
-        public ICollection<Spec> BuildSpecs(ICollection<XElement> specElements)
+        public ICollection<Models.Spec> BuildSpecs(ICollection<XElement> specElements)
         {
             // Output keeps input order and holds exactly one spec per element; an empty input
             // yields an empty list.
-            var specs = new List<Spec>(specElements.Count);
+            var specs = new List<Models.Spec>(specElements.Count);
             foreach (var specElement in specElements)
             {
                 // The strict parse makes Id mandatory, so a spec without a usable Id stops the
@@ -32,7 +32,7 @@ namespace Configuration.Generator.New.Factories
                 var addElements = _configurationElementFactory.ParseElementsElements(specElement, "Add", "Item");
                 var removeElements = _configurationElementFactory.ParseElementsElements(specElement, "Remove", "Item");
                 // Id is set after construction, so the constructor itself cannot rely on it.
-                var spec = new Spec(specElement, addElements, removeElements)
+                var spec = new Models.Spec(specElement, addElements, removeElements)
                 {
                     Id = specId
                 };

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Xml.Linq;
-using Configuration.Generator.New.Models;
+using Configuration.Generator.Models;
 
-namespace Configuration.Generator.New.Factories
+namespace Configuration.Generator.Factories
 {
     /// <summary>
     /// Builds hardware models under the software that owns them.
