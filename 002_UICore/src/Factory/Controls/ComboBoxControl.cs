@@ -23,7 +23,7 @@ namespace UI.Core.Factory.Controls
             Collection.CollectionChanged += Collection_CollectionChanged;
         }
 
-        public override ControlType ControlType => ControlType.ComboBox;
+        public override ControlType ControlType => ControlType.DropDownList;
 
         private void Collection_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {

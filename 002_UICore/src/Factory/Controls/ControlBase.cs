@@ -1,5 +1,5 @@
 using System.Windows;
-using Teltonika.WPF.Base;
+using Jalterex.WPF.Base;
 using UI.Core.Factory.DynamicProperties;
 using Configuration.Generator.Conventions;
 using Configuration.Generator.Shared.XmlModels;

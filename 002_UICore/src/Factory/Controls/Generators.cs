@@ -74,8 +74,8 @@ namespace UI.Core.Factory.Controls
                     }
                     break;
                 case ControlType.TextBox:
-                case ControlType.MacTextBox:
-                case ControlType.PinTextBox:
+                case ControlType.Mac:
+                case ControlType.Pin:
                     {
                         control = TextBoxControl.Create(uiControl);
                     }
@@ -85,14 +85,14 @@ namespace UI.Core.Factory.Controls
                         control = LabelControl.Create(uiControl);
                     }
                     break;
-                case ControlType.StatusSwitch:
+                case ControlType.StateSwitch:
                     {
                         // isTableControl only changes the switch controls. It is ignored for every
                         // other type.
                         control = StateSwitchControl.Create(uiControl, isTableControl);
                     }
                     break;
-                case ControlType.StatusSwitchMasked:
+                case ControlType.StateSwitchMasked:
                     {
                         control = StateSwitchMaskedControl.Create(uiControl, isTableControl);
                     }
@@ -117,17 +117,17 @@ namespace UI.Core.Factory.Controls
                         control = LlsControl.Create(uiControl);
                     }
                     break;
-                case ControlType.ComboBox:
+                case ControlType.DropDownList:
                     {
                         control = ComboBoxControl.Create(uiControl);
                     }
                     break;
-                case ControlType.Bitmask:
+                case ControlType.BitMask:
                     {
                         control = BitMaskControl.Create(uiControl);
                     }
                     break;
-                case ControlType.DynamicTable:
+                case ControlType.DataGrid:
                     {
                         control = DynamicTableControl.Create(uiControl.NestedTable);
                     }
@@ -189,17 +189,17 @@ namespace UI.Core.Factory.Controls
         {
             if (uiControl.NestedTable != null)
             {
-                return ControlType.DynamicTable;
+                return ControlType.DataGrid;
             }
 
-            if (uiControl.ControlType != ControlType.Auto)
+            if (uiControl.ControlType != ControlType.Automatic)
             {
                 return uiControl.ControlType;
             }
 
             if (!string.IsNullOrEmpty(uiControl.Action))
             {
-                return ControlType.Action;
+                return ControlType.Button;
             }
 
             if (!string.IsNullOrEmpty(uiControl.List))
@@ -221,12 +221,12 @@ namespace UI.Core.Factory.Controls
             // becomes the masked switch below.
             if (!string.IsNullOrEmpty(uiControl.Collection) && uiControl.CollectionConfiguration != null && string.IsNullOrEmpty(uiControl.CollectionConfiguration.Mask))
             {
-                return ControlType.StatusSwitch;
+                return ControlType.StateSwitch;
             }
 
             if (!string.IsNullOrEmpty(uiControl.Collection) && uiControl.CollectionConfiguration != null && !string.IsNullOrEmpty(uiControl.CollectionConfiguration.Mask))
             {
-                return ControlType.StatusSwitchMasked;
+                return ControlType.StateSwitchMasked;
             }
 
             if (string.Equals(uiControl.ParameterType, "string", StringComparison.OrdinalIgnoreCase))
@@ -236,12 +236,12 @@ namespace UI.Core.Factory.Controls
 
             if (string.Equals(uiControl.ParameterType, "mac", StringComparison.OrdinalIgnoreCase))
             {
-                return ControlType.MacTextBox;
+                return ControlType.Mac;
             }
 
             if (string.Equals(uiControl.ParameterType, "pin", StringComparison.OrdinalIgnoreCase))
             {
-                return ControlType.PinTextBox;
+                return ControlType.Pin;
             }
 
             if (string.Equals(uiControl.ParameterType, "lls", StringComparison.OrdinalIgnoreCase))
@@ -269,7 +269,7 @@ namespace UI.Core.Factory.Controls
             // This comparison uses the current culture, unlike the ordinal checks above.
             if (string.Equals(uiControl.ParameterType, "bitmask", StringComparison.CurrentCultureIgnoreCase))
             {
-                return ControlType.Bitmask;
+                return ControlType.BitMask;
             }
 
             // Anything not matched above falls back to an integer spinner.

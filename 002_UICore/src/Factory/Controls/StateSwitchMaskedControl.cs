@@ -47,7 +47,7 @@ namespace UI.Core.Factory.Controls
             }
         }
 
-        public override ControlType ControlType => ControlType.StatusSwitchMasked;
+        public override ControlType ControlType => ControlType.StateSwitchMasked;
         public string PropertyId => Property.Id.ToString(CultureInfo.InvariantCulture);
         public string LocalizationKey => PropertyId;
         public string TooltipLocalizationKey { get { return string.Format("{0}.tooltip", LocalizationKey); } }
