@@ -5,21 +5,15 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Teltonika.Firmware.Models;
-using Teltonika.Functional;
-using Teltonika.Localization;
+using Jalterex.Functional;
 using UI.Core.Conventions;
 using UI.Core.Communication.Commands;
 using UI.Core.Communication.Commands.SimOperation;
 using UI.Core.Communication.Interfaces;
-using UI.Core.Communication.ResponseExtensions;
 using UI.Core.Communication.Serial;
-using UI.Core.Communication.Serial.ConnectionManagers;
 using UI.Core.Communication.Timeouts;
 using UI.Core.Communication.Commands.StoreConfiguration;
 using SerialPortWrapper;
-using PathLocator = UI.Core.Utilities.PathLocator;
-using UI.Core.Communication.Commands.Keyword;
 
 namespace UI.Core.Communication.ConnectionManagers
 {

@@ -1,0 +1,8 @@
+namespace UI.Core.Helpers.Enums
+{
+    public enum SensorType
+    {
+        Dallas,
+        Lls
+    }
+}
