@@ -128,15 +128,19 @@ namespace Configuration.Generator.Example
                     : "No supported configuration: " + supported.Error);
             }
 
-            // A spec layout is generated only when a registered key unlocks the spec, as it is listed.
-            if (generate != null && ParseInt(generate[4]) > 1 && container.Resolve<IExtensionsService>().CanUse(ParseInt(generate[4])) == null)
+            if (generate != null)
             {
-                Console.WriteLine($"Spec {generate[4]} is not unlocked by any registered key.");
-            }
-            else if (generate != null)
-            {
-                var features = generate[3] == "-" ? new int[0] : generate[3].Split(',').Select(ParseInt).ToArray();
-                Console.WriteLine(provider.GenerateConfiguration(generate[0], generate[1], ParseVersion(generate[2]), features, ParseInt(generate[4])));
+                var specId = ParseInt(generate[4]);
+                // A spec layout is generated only when a registered key unlocks the spec, as it is listed.
+                if (specId > 1 && container.Resolve<IExtensionsService>().CanUse(specId) == null)
+                {
+                    Console.WriteLine($"Spec {specId} is not unlocked by any registered key.");
+                }
+                else
+                {
+                    var features = generate[3] == "-" ? new int[0] : generate[3].Split(',').Select(ParseInt).ToArray();
+                    Console.WriteLine(provider.GenerateConfiguration(generate[0], generate[1], ParseVersion(generate[2]), features, specId));
+                }
             }
 
             return 0;

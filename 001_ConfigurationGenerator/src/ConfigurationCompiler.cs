@@ -32,9 +32,11 @@ namespace Configuration.Generator
         /// </summary>
         public ICollection<Software> FilterValidSoftwares(ICollection<Software> softwares, Version softwareVersion, Version configuratorVersion)
         {
+            var highestSoftware = softwareVersion.ZeroOutUndefinedNumbers();
+            var configurator = configuratorVersion.ZeroOutUndefinedNumbers();
             return softwares
-                .Where(software => software.Version.ZeroOutUndefinedNumbers() <= softwareVersion.ZeroOutUndefinedNumbers()
-                                   && software.MinimumConfigurator.ZeroOutUndefinedNumbers() <= configuratorVersion.ZeroOutUndefinedNumbers())
+                .Where(software => software.Version.ZeroOutUndefinedNumbers() <= highestSoftware
+                                   && software.MinimumConfigurator.ZeroOutUndefinedNumbers() <= configurator)
                 .OrderBy(software => software.Version.ZeroOutUndefinedNumbers())
                 .ToList();
         }
