@@ -128,36 +128,47 @@ namespace Configuration.Generator
 
         /// <summary>
         /// Inserts copies of each item's children at its target, found first among guidElements,
-        /// then among elements promoted by earlier items. Returns the promoted elements: the
-        /// inserted elements, and their descendants, that carry a Guid of their own.
+        /// then among elements promoted by earlier items. An item whose target is not there yet is
+        /// applied after the others, again while any such item finds its target. Returns the promoted
+        /// elements: the inserted elements, and their descendants, that carry a Guid of their own.
         /// </summary>
         public ICollection<XElement> AddElements(ICollection<XElement> guidElements, ICollection<XElement> addElements)
         {
             var promotedElements = new List<XElement>();
-            foreach (var item in addElements)
+            var pendingItems = addElements.ToList();
+            int pendingCount;
+            do
             {
-                var guid = (string)item.Attribute(GuidAttribute);
-                var target = guidElements.Concat(promotedElements).FirstOrDefault(element => (string)element.Attribute(GuidAttribute) == guid);
-                if (target == null)
-                {
-                    Log.Warn($"Add item target '{guid}' was not found.");
-                    continue;
-                }
+                pendingCount = pendingItems.Count;
+                pendingItems = pendingItems.Where(item => !TryAddElements(guidElements, promotedElements, item)).ToList();
+            }
+            while (pendingItems.Count > 0 && pendingItems.Count < pendingCount);
 
-                var children = item.Elements().Select(child => new XElement(child)).ToList();
-                if (target.Name.LocalName == PlaceholderElement)
-                {
-                    target.AddAfterSelf(children);
-                }
-                else
-                {
-                    target.Add(children);
-                }
+            pendingItems.ForEach(item => Log.Warn($"Add item target '{(string)item.Attribute(GuidAttribute)}' was not found."));
+            return promotedElements;
+        }
 
-                promotedElements.AddRange(children.SelectMany(child => child.DescendantsAndSelf()).Where(element => element.Attribute(GuidAttribute) != null));
+        private static bool TryAddElements(ICollection<XElement> guidElements, List<XElement> promotedElements, XElement item)
+        {
+            var guid = (string)item.Attribute(GuidAttribute);
+            var target = guidElements.Concat(promotedElements).FirstOrDefault(element => (string)element.Attribute(GuidAttribute) == guid);
+            if (target == null)
+            {
+                return false;
             }
 
-            return promotedElements;
+            var children = item.Elements().Select(child => new XElement(child)).ToList();
+            if (target.Name.LocalName == PlaceholderElement)
+            {
+                target.AddAfterSelf(children);
+            }
+            else
+            {
+                target.Add(children);
+            }
+
+            promotedElements.AddRange(children.SelectMany(child => child.DescendantsAndSelf()).Where(element => element.Attribute(GuidAttribute) != null));
+            return true;
         }
 
         /// <summary>

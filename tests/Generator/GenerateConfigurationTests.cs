@@ -63,6 +63,22 @@ namespace Configurator.Tests.Generator
         }
 
         [Fact]
+        public void AnAddIntoAnElementThatAnotherAddInsertsLands()
+        {
+            var provider = SampleDocuments.Provider(document: "BaseExtensions.xml", edit: xml =>
+            {
+                var software = xml.Root.Element("Software");
+                software.Element("Add").Add(new XElement("Item", new XAttribute("Guid", "gprs"), new XElement("Placeholder", new XAttribute("Guid", "gprs-extra"))));
+                software.Element("Hardware").Add(new XElement("Add", new XElement("Item", new XAttribute("Guid", "gprs-extra"),
+                    new XElement("UiControl", new XAttribute("Guid", "ping"), new XAttribute("ParameterId", "2020"), new XAttribute("Label", "Ping"), new XAttribute("ParameterType", "String")))));
+            });
+
+            var layout = provider.GenerateConfiguration("FMB1:2", "FMB110", new Version(1, 0), new int[0]);
+
+            Assert.Equal(new[] { "apn", "port", "ping" }, Controls(layout, "GPRS"));
+        }
+
+        [Fact]
         public void MergesCollectionsAndListsIntoTheControlsThatNameThem()
         {
             var layout = SampleDocuments.Provider().GenerateConfiguration("FMB1:2", "FMB110", new Version(1, 0), new int[0]);
