@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Configuration.Generator.Exceptions;
 using Configuration.Generator.Factories;
 using Configuration.Generator.Interpreters;
 using Configuration.Generator.Shared;
@@ -139,7 +140,15 @@ namespace Configuration.Generator.Example
                 else
                 {
                     var features = generate[3] == "-" ? new int[0] : generate[3].Split(',').Select(ParseInt).ToArray();
-                    Console.WriteLine(provider.GenerateConfiguration(generate[0], generate[1], ParseVersion(generate[2]), features, specId));
+                    try
+                    {
+                        Console.WriteLine(provider.GenerateConfiguration(generate[0], generate[1], ParseVersion(generate[2]), features, specId));
+                    }
+                    catch (InvalidConfigurationException exception)
+                    {
+                        Console.Error.WriteLine("The layout is not valid: " + exception.Message);
+                        return 1;
+                    }
                 }
             }
 
