@@ -6,7 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using DeviceStandIn;
 using Jalterex.Functional;
-using SerialPortWrapper;
 using UI.Core.Communication.Commands.SimOperation;
 using UI.Core.Communication.ConnectionManagers;
 using UI.Core.Communication.Responses.AdvancedResponses;
@@ -23,9 +22,8 @@ namespace UI.Core.Example
     public static class Program
     {
         private const string Usage =
-            "Usage: UI.Core.Example.exe [--port device|PORT_NAME] [--baud RATE] [--set ID=VALUE]... [--sim OPERATION CURRENT_PIN NEW_PIN]\n" +
+            "Usage: UI.Core.Example.exe [--set ID=VALUE]... [--sim OPERATION CURRENT_PIN NEW_PIN]\n" +
             "       [--flash HEX_BYTES]\n" +
-            "--port device (the default) talks to the device stand-in; any other name opens that serial port.\n" +
             "OPERATION is one of: " + "EnterPin, ChangePin, EnablePin, DisablePin, ToggleActiveSim.";
 
         public static int Main(string[] args)
@@ -44,8 +42,6 @@ namespace UI.Core.Example
 
         private static async Task<int> Run(Queue<string> args)
         {
-            var port = "device";
-            var baudRate = 115200;
             var parameters = new Dictionary<int, object>();
             string[] sim = null;
             byte[] flash = null;
@@ -55,8 +51,6 @@ namespace UI.Core.Example
                 var value = args.Count > 0 ? args.Dequeue() : throw new ArgumentException($"Option '{option}' needs a value.");
                 switch (option)
                 {
-                    case "--port": port = value; break;
-                    case "--baud": baudRate = ParseInt(value); break;
                     case "--set":
                         var idAndValue = value.Split(new[] { '=' }, 2);
                         parameters[ParseInt(idAndValue[0])] = idAndValue.Length == 2 ? idAndValue[1] : throw new ArgumentException($"'{value}' is not ID=VALUE.");
@@ -75,7 +69,7 @@ namespace UI.Core.Example
                 throw new ArgumentException($"'{sim[0]}' is not a SIM PIN operation.");
             }
 
-            var connection = new ConnectionManager(port == "device" ? new TrackerDevice() : (ISerialPort)new SerialPort(port, baudRate));
+            var connection = new ConnectionManager(new TrackerDevice());
             var token = CancellationToken.None;
 
             Print("Configuration", await connection.SendReadCommand(token), Format);
