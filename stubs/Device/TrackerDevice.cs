@@ -288,11 +288,11 @@ namespace DeviceStandIn
                     }
 
                     break;
-                case 0x30 when payload.Length >= 4 && BitConverter.ToInt32(payload, 0) + payload.Length - 4 <= Flash.Length:
+                case 0x30 when payload.Length >= 4 && BitConverter.ToInt32(payload, 0) >= 0 && BitConverter.ToInt32(payload, 0) + payload.Length - 4 <= Flash.Length:
                     Array.Copy(payload, 4, Flash, BitConverter.ToInt32(payload, 0), payload.Length - 4);
                     SendFrame(Ack, commandId, new byte[0]);
                     break;
-                case 0x31 when payload.Length == 6 && BitConverter.ToInt32(payload, 0) + BitConverter.ToUInt16(payload, 4) <= Flash.Length:
+                case 0x31 when payload.Length == 6 && BitConverter.ToInt32(payload, 0) >= 0 && BitConverter.ToInt32(payload, 0) + BitConverter.ToUInt16(payload, 4) <= Flash.Length:
                     SendFrame(Data, commandId, Flash.Skip(BitConverter.ToInt32(payload, 0)).Take(BitConverter.ToUInt16(payload, 4)).ToArray());
                     break;
                 default:

@@ -10,7 +10,9 @@ using UI.Core.Helpers.Enums;
 namespace UI.Core.Communication.Interfaces
 {
     /// <summary>
-    /// Commands to a device over its serial link; each returns a failure rather than throwing.
+    /// Commands to a device over its serial link; a link or device error comes back as a failed
+    /// result. Cancelling the token throws, and so does ReadExtendedStatusData for an undefined
+    /// command id (InvalidOperationException).
     /// </summary>
     public interface IConnectionManager
     {
