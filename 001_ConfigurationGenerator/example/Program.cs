@@ -113,7 +113,7 @@ namespace Configuration.Generator.Example
                 return 1;
             }
 
-            provider.InitializeExistingConfigurations();
+            provider.InitializeExistingConfigurations(denormalizeHardwares: true);
             Console.WriteLine($"Configuration variations ({provider.ExistingConfigurationVersions.Count}):");
             foreach (var version in provider.ExistingConfigurationVersions)
             {

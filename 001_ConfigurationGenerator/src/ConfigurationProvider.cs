@@ -329,7 +329,7 @@ namespace Configuration.Generator
             _hardwareDoc.Save(hardwareStream);
             baseExtensionStream.Seek(0, SeekOrigin.Begin);
             hardwareStream.Seek(0, SeekOrigin.Begin);
-            var configVariations = _configurationVariationGenerator.GenerateConfigurationVariations(baseExtensionStream, hardwareStream, ConfiguratorVersion, denormalizeHardwares: true, allowUnauthorizedSpecs: allowUnauthorizedSpecs);
+            var configVariations = _configurationVariationGenerator.GenerateConfigurationVariations(baseExtensionStream, hardwareStream, ConfiguratorVersion, denormalizeHardwares: denormalizeHardwares, allowUnauthorizedSpecs: allowUnauthorizedSpecs);
             // Replaces the collection instance rather than refilling it. Holders of the previous
             // instance keep the old items.
             ExistingConfigurationVersions = new ObservableCollection<ExistingConfigurationVersion>(configVariations);

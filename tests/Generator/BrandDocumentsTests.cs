@@ -19,7 +19,7 @@ namespace Configurator.Tests.Generator
             var provider = BrandProvider("Brand.Collections.xml");
 
             provider.InitializeDocumentsFromAssembly();
-            provider.InitializeExistingConfigurations();
+            provider.InitializeExistingConfigurations(denormalizeHardwares: true);
 
             Assert.Equal(6, provider.ExistingConfigurationVersions.Count);
             Assert.Equal(

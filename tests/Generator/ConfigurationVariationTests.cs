@@ -8,11 +8,13 @@ namespace Configurator.Tests.Generator
     public class ConfigurationVariationTests
     {
         [Fact]
-        public void ListsOneVariationPerSoftwareAndFlattenedHardware()
+        public void ListsOneVariationPerSoftwareAndHardwareFlattenedOnRequest()
         {
             var provider = SampleDocuments.Provider();
 
             provider.InitializeExistingConfigurations();
+            Assert.DoesNotContain(provider.ExistingConfigurationVersions, v => v.HardwareVersion == "FMB1:2");
+            provider.InitializeExistingConfigurations(denormalizeHardwares: true);
 
             Assert.Equal(new[]
                 {
@@ -29,7 +31,7 @@ namespace Configurator.Tests.Generator
         {
             var provider = SampleDocuments.Provider();
 
-            provider.InitializeExistingConfigurations(allowUnauthorizedSpecs: true);
+            provider.InitializeExistingConfigurations(denormalizeHardwares: true, allowUnauthorizedSpecs: true);
 
             Assert.Equal(new[] { "FMB1:1", "FMB1:2", "FMB1:3" },
                 provider.ExistingConfigurationVersions.Where(v => v.Key?.SpecId == 2).Select(v => v.HardwareVersion));
@@ -41,7 +43,7 @@ namespace Configurator.Tests.Generator
         {
             var provider = SampleDocuments.Provider(configurator: "1.0");
 
-            provider.InitializeExistingConfigurations();
+            provider.InitializeExistingConfigurations(denormalizeHardwares: true);
 
             Assert.All(provider.ExistingConfigurationVersions, v => Assert.Equal("1.0", v.SoftwareVersion));
             Assert.Equal(4, provider.ExistingConfigurationVersions.Count);
@@ -56,7 +58,7 @@ namespace Configurator.Tests.Generator
                 edit: xml => xml.Root.Element("Software").Add(new XElement("Hardware", new XAttribute("Version", "FMB1:2"))));
 
             Assert.Throws<InvalidConfigurationException>(() => repeatedSoftware.InitializeExistingConfigurations());
-            Assert.Throws<InvalidConfigurationException>(() => repeatedHardware.InitializeExistingConfigurations());
+            Assert.Throws<InvalidConfigurationException>(() => repeatedHardware.InitializeExistingConfigurations(denormalizeHardwares: true));
         }
     }
 }

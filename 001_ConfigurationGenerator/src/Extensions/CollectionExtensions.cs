@@ -10,19 +10,19 @@ namespace Configuration.Generator.Extensions
         /// <summary>
         /// Splits enumerable into chunks of given <paramref name="chunkSize"/>.
         /// </summary>
-        /// <returns>Collection of collections of given size.</returns>
+        /// <returns>Collection of collections of given size; the last one holds the remainder.</returns>
         public static ICollection<T[]> Split<T>(this IEnumerable<T> enumerable, int chunkSize)
         {
             var array = enumerable.ToArray();
-            int splitCount = array.Length / chunkSize;
+            int splitCount = (array.Length + chunkSize - 1) / chunkSize;
 
             var chunks = new Collection<T[]>();
 
             var arrayCounter = 0;
             for (int i = 0; i < splitCount; i++)
             {
-                var splitArray = new T[chunkSize];
-                for (int j = 0; j < chunkSize; j++)
+                var splitArray = new T[Math.Min(chunkSize, array.Length - arrayCounter)];
+                for (int j = 0; j < splitArray.Length; j++)
                 {
                     splitArray[j] = array[arrayCounter];
                     arrayCounter++;

@@ -282,7 +282,7 @@ namespace Configuration.Generator.New
                 baseExt.Seek(0, SeekOrigin.Begin);
                 hardwaresStream.Seek(0, SeekOrigin.Begin);
 
-                var configVariations = _configurationVariationGenerator.GenerateConfigurationVariations(baseExt, hardwaresStream, ConfiguratorVersion, true, allowUnauthorizedSpecs);
+                var configVariations = _configurationVariationGenerator.GenerateConfigurationVariations(baseExt, hardwaresStream, ConfiguratorVersion, denormalizeHardwares, allowUnauthorizedSpecs);
                 // The collection is replaced, not cleared, so bindings held to the old instance do
                 // not see the new entries.
                 ExistingConfigurationVersions = new ObservableCollection<ExistingConfigurationVersion>(configVariations);

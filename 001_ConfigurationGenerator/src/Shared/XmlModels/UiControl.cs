@@ -37,6 +37,8 @@ namespace Configuration.Generator.Shared.XmlModels
 			TextMinLength = DefaultTextMinLength;
 			TextMaxLength = DefaultTextMaxLength;
 			Orientation = Orientation.Vertical;
+			FontSize = DefaultFontSize;
+			TextWrap = TextWrapping.NoWrap;
 			Min = DefaultMinValue;
 			Max = DefaultMaxValue;
 		}
@@ -112,11 +114,10 @@ namespace Configuration.Generator.Shared.XmlModels
 		public bool Optional { get; set; }
 
 		/// <summary>
-		/// The enum default is reported as NoWrap. Because of this, TextWrapping.WrapWithOverflow,
-		/// which is the zero value, can never be read back from this property.
+		/// NoWrap unless the XML sets another mode; the constructor sets it.
 		/// </summary>
 		[XmlAttribute]
-		public TextWrapping TextWrap { get => _textWrap == default ? TextWrapping.NoWrap : _textWrap; set => _textWrap = value; }
+		public TextWrapping TextWrap { get => _textWrap; set => _textWrap = value; }
 
 		[XmlAttribute]
 		public Orientation Orientation { get; set; }
@@ -287,7 +288,7 @@ namespace Configuration.Generator.Shared.XmlModels
 				{
 					return ControlType.DoubleUpDown;
 				}
-				if (string.Equals(ParameterType, "bitmask", StringComparison.CurrentCultureIgnoreCase))
+				if (string.Equals(ParameterType, "bitmask", StringComparison.OrdinalIgnoreCase))
 				{
 					return ControlType.BitMask;
 				}
