@@ -133,6 +133,7 @@ namespace Configurator.Tests.UICore
             var result = await _connection.SendReadCommand(CancellationToken.None);
 
             Assert.True(result.IsFailure);
+            Assert.Equal("Failed to read the configuration", result.Error);
         }
     }
 }

@@ -50,7 +50,7 @@ namespace UI.Core.Communication.ConnectionManagers
                         .ConfigureAwait(continueOnCapturedContext: false);
                 }
                 // This is reached only after all ten attempts have failed.
-                return default(Result<List<ResponseValue>>);
+                return Result.Fail<List<ResponseValue>>("Failed to read the configuration");
             }
             finally
             {

@@ -266,8 +266,7 @@ namespace UI.Core.Factory.Controls
                 return ControlType.DoubleUpDown;
             }
 
-            // This comparison uses the current culture, unlike the ordinal checks above.
-            if (string.Equals(uiControl.ParameterType, "bitmask", StringComparison.CurrentCultureIgnoreCase))
+            if (string.Equals(uiControl.ParameterType, "bitmask", StringComparison.OrdinalIgnoreCase))
             {
                 return ControlType.BitMask;
             }

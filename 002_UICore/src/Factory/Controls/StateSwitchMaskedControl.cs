@@ -155,11 +155,11 @@ namespace UI.Core.Factory.Controls
         private void CreateCollection()
         {
             string maskInput = _mask;
-            // An odd-length mask gets a "0" inserted before its last digit. For example "ABC"
-            // becomes "AB0C", so every byte has two hex digits.
+            // An odd-length mask gets a leading "0". For example "ABC" becomes "0ABC", so every
+            // byte has two hex digits and the mask's value is kept.
             if (maskInput.Length % 2 > 0)
             {
-                maskInput = maskInput.Insert(maskInput.Length - 1, "0");
+                maskInput = maskInput.Insert(0, "0");
             }
 
             // A mask of exactly "00" allows nothing, so no work is done. Longer all-zero masks
