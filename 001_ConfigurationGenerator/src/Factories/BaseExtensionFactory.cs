@@ -6,12 +6,12 @@ namespace Configuration.Generator.Factories
     public class BaseExtensionFactory : IBaseExtensionFactory
     {
         private readonly ISoftwareFactory _softwareFactory;
-        private readonly IXElementParser _configurationElementFactory;
+        private readonly IXElementParser _xElementParser;
 
-        public BaseExtensionFactory(ISoftwareFactory softwareFactory, IXElementParser configurationElementFactory)
+        public BaseExtensionFactory(ISoftwareFactory softwareFactory, IXElementParser xElementParser)
         {
             _softwareFactory = softwareFactory;
-            _configurationElementFactory = configurationElementFactory;
+            _xElementParser = xElementParser;
         }
 
         /// <summary>
@@ -20,7 +20,7 @@ namespace Configuration.Generator.Factories
         /// </summary>
         public BaseExtension BuildBaseExtension(XElement baseExtensionsElement)
         {
-            var softwareElements = _configurationElementFactory.ParseElements(baseExtensionsElement, "Software");
+            var softwareElements = _xElementParser.ParseElements(baseExtensionsElement, "Software");
             var softwares = _softwareFactory.BuildSoftwares(softwareElements);
             return new BaseExtension(softwares);
         }

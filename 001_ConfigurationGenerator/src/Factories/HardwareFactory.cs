@@ -8,13 +8,13 @@ namespace Configuration.Generator.Factories
     public class HardwareFactory : IHardwareFactory
     {
         private readonly ISpecFactory _specFactory;
-        private readonly IXElementParser _configurationElementFactory;
+        private readonly IXElementParser _xElementParser;
         private readonly IHardwareVersionInterpreter _hardwareVersionInterpreter;
 
-        public HardwareFactory(ISpecFactory specFactory, IXElementParser configurationElementFactory, IHardwareVersionInterpreter hardwareVersionInterpreter)
+        public HardwareFactory(ISpecFactory specFactory, IXElementParser xElementParser, IHardwareVersionInterpreter hardwareVersionInterpreter)
         {
             _specFactory = specFactory;
-            _configurationElementFactory = configurationElementFactory;
+            _xElementParser = xElementParser;
             _hardwareVersionInterpreter = hardwareVersionInterpreter;
         }
 
@@ -28,15 +28,15 @@ namespace Configuration.Generator.Factories
 
             foreach (var hardwareElement in hardwareElements)
             {
-                var hardwareVersionPattern = _configurationElementFactory.ParseAttributeStrict(hardwareElement, "Version");
+                var hardwareVersionPattern = _xElementParser.ParseAttributeStrict(hardwareElement, "Version");
 
                 // A null Extends means the hardware extends nothing.
-                var extends = _configurationElementFactory.ParseAttributeLoose(hardwareElement, "Extends");
+                var extends = _xElementParser.ParseAttributeLoose(hardwareElement, "Extends");
 
-                var addItems = _configurationElementFactory.ParseElementsElements(hardwareElement, "Add", "Item");
-                var removeItems = _configurationElementFactory.ParseElementsElements(hardwareElement, "Remove", "Item");
+                var addItems = _xElementParser.ParseElementsElements(hardwareElement, "Add", "Item");
+                var removeItems = _xElementParser.ParseElementsElements(hardwareElement, "Remove", "Item");
 
-                var specElements = _configurationElementFactory.ParseElements(hardwareElement, "Spec");
+                var specElements = _xElementParser.ParseElements(hardwareElement, "Spec");
                 var specs = _specFactory.BuildSpecs(specElements);
 
                 var hardware = new Hardware(hardwareElement, addItems, removeItems)

@@ -7,12 +7,12 @@ namespace Configuration.Generator.Factories
     public class SoftwareFactory : ISoftwareFactory
     {
         private readonly IHardwareFactory _hardwareFactory;
-        private readonly IXElementParser _configurationElementFactory;
+        private readonly IXElementParser _xElementParser;
 
-        public SoftwareFactory(IHardwareFactory hardwareFactory, IXElementParser configurationElementFactory)
+        public SoftwareFactory(IHardwareFactory hardwareFactory, IXElementParser xElementParser)
         {
             _hardwareFactory = hardwareFactory;
-            _configurationElementFactory = configurationElementFactory;
+            _xElementParser = xElementParser;
         }
 
         /// <summary>
@@ -25,13 +25,13 @@ namespace Configuration.Generator.Factories
 
             foreach (var softwareElement in softwareElements)
             {
-                var softwareVersion = _configurationElementFactory.ParseVersionStrict(softwareElement, "Version");
-                var softwareMinimumConfigurator = _configurationElementFactory.ParseVersionStrict(softwareElement, "MinimumConfigurator");
-                var softwareDiffFor = _configurationElementFactory.ParseVersionLoose(softwareElement, "DiffFor");
-                var title = _configurationElementFactory.ParseAttributeStrict(softwareElement, "Title");
-                var addItems = _configurationElementFactory.ParseElementsElements(softwareElement, "Add", "Item");
-                var removeItems = _configurationElementFactory.ParseElementsElements(softwareElement, "Remove", "Item");
-                var hardwareElements = _configurationElementFactory.ParseElements(softwareElement, "Hardware");
+                var softwareVersion = _xElementParser.ParseVersionStrict(softwareElement, "Version");
+                var softwareMinimumConfigurator = _xElementParser.ParseVersionStrict(softwareElement, "MinimumConfigurator");
+                var softwareDiffFor = _xElementParser.ParseVersionLoose(softwareElement, "DiffFor");
+                var title = _xElementParser.ParseAttributeStrict(softwareElement, "Title");
+                var addItems = _xElementParser.ParseElementsElements(softwareElement, "Add", "Item");
+                var removeItems = _xElementParser.ParseElementsElements(softwareElement, "Remove", "Item");
+                var hardwareElements = _xElementParser.ParseElements(softwareElement, "Hardware");
 
                 var software = new Software(softwareElement, addItems, removeItems)
                 {

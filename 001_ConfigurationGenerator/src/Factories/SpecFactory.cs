@@ -10,13 +10,13 @@ namespace Configuration.Generator.Factories
     /// </summary>
     public class SpecFactory : ISpecFactory
     {
-        private readonly IXElementParser _configurationElementFactory;
+        private readonly IXElementParser _xElementParser;
 
-        public SpecFactory(IXElementParser configurationElementFactory)
+        public SpecFactory(IXElementParser xElementParser)
         {
             // Fails at construction so a missing parser never surfaces later as a null reference
             // during a build.
-            _configurationElementFactory = configurationElementFactory ?? throw new ArgumentNullException(nameof(configurationElementFactory));
+            _xElementParser = xElementParser ?? throw new ArgumentNullException(nameof(xElementParser));
         }
 
         public ICollection<Models.Spec> BuildSpecs(ICollection<XElement> specElements)
@@ -28,9 +28,9 @@ namespace Configuration.Generator.Factories
             {
                 // The strict parse makes Id mandatory, so a spec without a usable Id stops the
                 // whole build.
-                var specId = _configurationElementFactory.ParseIntStrict(specElement, "Id");
-                var addElements = _configurationElementFactory.ParseElementsElements(specElement, "Add", "Item");
-                var removeElements = _configurationElementFactory.ParseElementsElements(specElement, "Remove", "Item");
+                var specId = _xElementParser.ParseIntStrict(specElement, "Id");
+                var addElements = _xElementParser.ParseElementsElements(specElement, "Add", "Item");
+                var removeElements = _xElementParser.ParseElementsElements(specElement, "Remove", "Item");
                 // Id is set after construction, so the constructor itself cannot rely on it.
                 var spec = new Models.Spec(specElement, addElements, removeElements)
                 {
