@@ -46,7 +46,7 @@ namespace UI.Core.Communication.ConnectionManagers
                     // This pauses one second between attempts, so ten failures take roughly ten
                     // seconds plus the read timeouts. Cancelling the token during the pause throws
                     // instead of returning a result.
-                    await TaskEx.Delay(1000, cancellationToken)
+                    await Task.Delay(1000, cancellationToken)
                         .ConfigureAwait(continueOnCapturedContext: false);
                 }
                 // This is reached only after all ten attempts have failed.

@@ -28,9 +28,4 @@ namespace UI.Core.Communication.Timeouts
             }
         }
     }
-
-    public static class TaskEx
-    {
-        public static Task Delay(int milliseconds, CancellationToken cancellationToken) => Task.Delay(milliseconds, cancellationToken);
-    }
 }
