@@ -271,8 +271,7 @@ namespace Configuration.Generator
 
             var serializer = new XmlSerializer(typeof(Shared.XmlModels.Configuration));
             // If deserialization throws, _currentConfiguration keeps its previous value.
-            var configuration = (Shared.XmlModels.Configuration)serializer.Deserialize(xdoc.CreateReader());
-            _currentConfiguration = configuration;
+            _currentConfiguration = (Shared.XmlModels.Configuration)serializer.Deserialize(xdoc.CreateReader());
 
             return Result.Ok(selectedConfiguration);
         }

@@ -43,8 +43,7 @@ namespace Configuration.Generator.Factories
 
                 // Hardwares are built after the software exists so each can reference it as
                 // parent.
-                var hardwares = _hardwareFactory.BuildHardwares(hardwareElements, software);
-                software.Hardwares = hardwares;
+                software.Hardwares = _hardwareFactory.BuildHardwares(hardwareElements, software);
                 softwares.Add(software);
             }
 

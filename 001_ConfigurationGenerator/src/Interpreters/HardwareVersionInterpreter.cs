@@ -51,8 +51,7 @@ namespace Configuration.Generator.Interpreters
                     {
                         // Numbers are written without leading zeros, so FMB8:[01-02] yields FMB8:1
                         // and FMB8:2.
-                        var hardware = versionMatch.Groups["name"] + ":" + i;
-                        versions.Add(hardware);
+                        versions.Add(versionMatch.Groups["name"] + ":" + i);
                     }
                 }
                 else

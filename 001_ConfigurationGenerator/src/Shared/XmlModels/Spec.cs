@@ -24,10 +24,7 @@ namespace Configuration.Generator.Shared.XmlModels
         public bool Equals(Spec other)
         {
             // Comparing with null gives a null int?, which never equals Id, so null returns false.
-            var otherId = other?.Id;
-            var id = Id;
-
-            return otherId == id;
+            return other?.Id == Id;
         }
     }
 }

@@ -105,13 +105,11 @@ namespace UI.Core.Communication.ConnectionManagers
             {
                 // Same write-then-read exchange as WriteCommandAsync, but the response is reduced
                 // to plain success or failure.
-                var result = await _commandFactory.CreateCommand(commandId, payloadBytes)
+                return await _commandFactory.CreateCommand(commandId, payloadBytes)
                     .ToTaskResult("Invalid command")
                     .OnSuccess(command => Link.WriteAsync(command, cancellationToken)
                         .OnSuccess(() => AdvancedReadInternal(command, cancellationToken)))
                     .ConfigureAwait(false);
-
-                return result;
             }
             finally
             {
@@ -125,13 +123,11 @@ namespace UI.Core.Communication.ConnectionManagers
 
             try
             {
-                var result = await _commandFactory.CreateCommand(commandId, payloadBytes)
+                return await _commandFactory.CreateCommand(commandId, payloadBytes)
                     .ToTaskResult("Invalid command")
                     .OnSuccess(command => Link.WriteAsync(command, cancellationToken)
                         .OnSuccess(() => AdvancedReadInternal(command, cancellationToken)))
                     .ConfigureAwait(false);
-
-                return result;
             }
             finally
             {
