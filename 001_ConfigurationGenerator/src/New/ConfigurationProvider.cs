@@ -94,18 +94,18 @@ namespace Configuration.Generator.New
         /// </summary>
         public void InitializeDocumentsFromAssembly()
         {
-            var asm = Assembly.Load("Brand");
-            using (var base_ = asm.GetManifestResourceStream(_configurationSettings.BasePath))
-            using (var baseExt_ = asm.GetManifestResourceStream(_configurationSettings.BaseExtensionsPath))
-            using (var collections_ = asm.GetManifestResourceStream(_configurationSettings.CollectionsPath))
-            using (var lists_ = asm.GetManifestResourceStream(_configurationSettings.ListsPath))
-            using (var hardware_ = asm.GetManifestResourceStream(_configurationSettings.HardwarePath))
+            var assembly = Assembly.Load("Brand");
+            using (var baseStream = assembly.GetManifestResourceStream(_configurationSettings.BasePath))
+            using (var baseExtensionStream = assembly.GetManifestResourceStream(_configurationSettings.BaseExtensionsPath))
+            using (var collectionsStream = assembly.GetManifestResourceStream(_configurationSettings.CollectionsPath))
+            using (var listsStream = assembly.GetManifestResourceStream(_configurationSettings.ListsPath))
+            using (var hardwareStream = assembly.GetManifestResourceStream(_configurationSettings.HardwarePath))
             {
-                _baseDoc = XDocument.Load(base_ ?? throw new ArgumentNullException(nameof(_configurationSettings.BasePath)));
-                _baseExtensionDoc = XDocument.Load(baseExt_ ?? throw new ArgumentNullException(nameof(_configurationSettings.BaseExtensionsPath)));
-                _collectionsDoc = XDocument.Load(collections_ ?? throw new ArgumentNullException(nameof(_configurationSettings.CollectionsPath)));
-                _listsDoc = XDocument.Load(lists_ ?? throw new ArgumentNullException(nameof(_configurationSettings.ListsPath)));
-                _hardwareDoc = XDocument.Load(hardware_ ?? throw new ArgumentNullException(nameof(_configurationSettings.HardwarePath)));
+                _baseDoc = XDocument.Load(baseStream ?? throw new ArgumentNullException(nameof(_configurationSettings.BasePath)));
+                _baseExtensionDoc = XDocument.Load(baseExtensionStream ?? throw new ArgumentNullException(nameof(_configurationSettings.BaseExtensionsPath)));
+                _collectionsDoc = XDocument.Load(collectionsStream ?? throw new ArgumentNullException(nameof(_configurationSettings.CollectionsPath)));
+                _listsDoc = XDocument.Load(listsStream ?? throw new ArgumentNullException(nameof(_configurationSettings.ListsPath)));
+                _hardwareDoc = XDocument.Load(hardwareStream ?? throw new ArgumentNullException(nameof(_configurationSettings.HardwarePath)));
             }
         }
 
@@ -210,12 +210,10 @@ namespace Configuration.Generator.New
                 selectedExistingConfigurationVersion.Key?.SpecId ?? 1
             );
 
-            var xmls = new XmlSerializer(typeof(Configuration));
+            var serializer = new XmlSerializer(typeof(Configuration));
             // The generated XML must match the Configuration serializer shape or Deserialize
             // throws.
-            var configuration = (Configuration)xmls.Deserialize(newConfiguration.CreateReader());
-
-            _currentConfiguration = configuration;
+            _currentConfiguration = (Configuration)serializer.Deserialize(newConfiguration.CreateReader());
 
             return Result.Ok(selectedExistingConfigurationVersion);
         }
@@ -272,17 +270,17 @@ namespace Configuration.Generator.New
         /// </summary>
         public void InitializeExistingConfigurations(bool denormalizeHardwares = false, bool allowUnauthorizedSpecs = false)
         {
-            using (var baseExt = new MemoryStream())
+            using (var baseExtensionStream = new MemoryStream())
             using (var hardwaresStream = new MemoryStream())
             {
-                _baseExtensionDoc.Save(baseExt);
+                _baseExtensionDoc.Save(baseExtensionStream);
                 _hardwareDoc.Save(hardwaresStream);
 
                 // Streams are rewound because Save leaves the position at the end.
-                baseExt.Seek(0, SeekOrigin.Begin);
+                baseExtensionStream.Seek(0, SeekOrigin.Begin);
                 hardwaresStream.Seek(0, SeekOrigin.Begin);
 
-                var configVariations = _configurationVariationGenerator.GenerateConfigurationVariations(baseExt, hardwaresStream, ConfiguratorVersion, denormalizeHardwares, allowUnauthorizedSpecs);
+                var configVariations = _configurationVariationGenerator.GenerateConfigurationVariations(baseExtensionStream, hardwaresStream, ConfiguratorVersion, denormalizeHardwares, allowUnauthorizedSpecs);
                 // The collection is replaced, not cleared, so bindings held to the old instance do
                 // not see the new entries.
                 ExistingConfigurationVersions = new ObservableCollection<ExistingConfigurationVersion>(configVariations);
